@@ -1,0 +1,29 @@
+namespace GameAnalyticsSDK {
+    public enum GAGender {
+        Undefined,
+        male,
+        female
+    }
+
+    public enum GAErrorSeverity {
+        Undefined,
+        Debug,
+        Info,
+        Warning,
+        Error,
+        Critical
+    }
+
+    public enum GAProgressionStatus {
+        Undefined,
+        Start,
+        Complete,
+        Fail
+    }
+
+    public enum GAResourceFlowType {
+        Undefined,
+        Source,
+        Sink
+    }
+}
