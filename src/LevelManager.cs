@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
 using System.Collections;
-using Fyber;
+using FyberPlugin;
 
 public class LevelManager : MonoBehaviour
 {
@@ -715,6 +715,7 @@ public class LevelManager : MonoBehaviour
     IEnumerator StartGamePlay()
     {
         CloseTimer = false;
+        timerT = 5;
 
         yield return new WaitForSeconds(0.1f);
 
@@ -867,8 +868,8 @@ public class LevelManager : MonoBehaviour
 
         if (CloseTimer)
         {
-            // Counts the ad offer down from 5 set in Start. timerT is never reset, so any later
-            // offer in the same scene starts from where the last one stopped.
+            // Counts the ad offer down from 5, set in Start and again whenever play resumes, so each
+            // offer in the scene gets its own 5 seconds.
             timerT -= Time.deltaTime;
 
             TimerText1.text = timerT.ToString("f0");
