@@ -11,6 +11,12 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     protected const string Shoot = "click MyGameManager.Shoot";
+    // Challenge: leaves the info or complete panel; play starts 0.1 s later.
+    protected const string Begin = "click LevelManager.btnHideChallengeInfo\nwait 0.2";
+    // Five greens in a row score 990 (90, 90, 270, 90, 450): enough for levels 1 to 6.
+    protected static readonly string FiveGreens = Repeat(5, Shot("TargetGreen"));
+    // Challenge levels 1 to 4, each ending with its timer, to the checkpoint at level 5.
+    protected static readonly string ToCheckpoint = Begin + "\n" + FiveGreens + "\nwait 21\n" + Repeat(3, Begin + "\nwait 21");
     readonly string prefs = Path.GetTempFileName();
     protected string Output;
 
@@ -57,6 +63,12 @@ public abstract class GameTest : IDisposable
             Console.SetOut(console);
         }
         Output = output.ToString();
-        return Output.Split("== ").Last().Split('\n').Select(l => l.Trim()).ToArray();
+        return Screens().LastOrDefault();
+    }
+
+    // Each screen that the last play showed.
+    protected string[][] Screens()
+    {
+        return Output.Split("== ").Skip(1).Select(s => s.Split('\n').Select(l => l.Trim()).ToArray()).ToArray();
     }
 }
