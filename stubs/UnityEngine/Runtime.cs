@@ -73,15 +73,17 @@ namespace UnityEngine
                     continue;
                 }
                 t.wait -= Time.deltaTime;
-                while (t.wait <= 0 && timers.Contains(t))
+                if (t.wait > 0)
+                    continue;
+                if (t.routine != null)
                 {
-                    if (t.routine == null)
-                    {
-                        t.owner.Call(t.method, null);
-                        t.wait += t.repeat;
-                    }
-                    else if (!Advance(t))
+                    if (!Advance(t))
                         timers.Remove(t);
+                }
+                else
+                {
+                    for (; t.wait <= 0; t.wait += t.repeat)
+                        t.owner.Call(t.method, null);
                 }
             }
             if (pendingLevel >= 0)
