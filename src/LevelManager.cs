@@ -622,8 +622,8 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
-            // Unlike the extra-time path, CloseTimer is left true here. The countdown in Update
-            // can still end the run while NoAdsPanel is open.
+            // As on the extra-time path, the countdown stops; btnNoAdOk then ends the run.
+            CloseTimer = false;
             ExtraTimePanel.SetActive(false);
             ExtraBallsPanel.SetActive(false);
             NoAdsPanel.SetActive(true);
@@ -652,6 +652,7 @@ public class LevelManager : MonoBehaviour
         }
         else
         {
+            CloseTimer = false;
             ExtraTimePanel.SetActive(false);
             ExtraBallsPanel2.SetActive(false);
             NoAdsPanel.SetActive(true);
@@ -880,6 +881,7 @@ public class LevelManager : MonoBehaviour
             // the fail screen, and every other mode ends the game.
             if (timerT <= 0)
             {
+                CloseTimer = false;
                 ExtraBallsPanel.SetActive(false);
                 ExtraTimePanel.SetActive(false);
                 ExtraBallsPanel2.SetActive(false);

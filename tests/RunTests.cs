@@ -24,9 +24,11 @@ public class RunTests : GameTest
         Assert.DoesNotContain("ExtraTimePanel", Screens()[1]);
         Assert.Contains("FinishPanel", Screens()[1]);
 
-        string[] screen = Play(Mode("Arcade"), Repeat(10, Shot("Miss")), "wait 5.1", "show");
+        string[] screen = Play(Mode("Arcade"), Repeat(10, Shot("Miss")), "wait 5.1", "show", "wait 3");
         Assert.DoesNotContain("ExtraBallsPanel", screen);
         Assert.Contains("FinishPanel", screen);
+        // The ended countdown stops where it ended, and the run ends once.
+        Assert.InRange(float.Parse(LevelManager.instance.TimerText2.text), -0.5f, 0f);
     }
 
     [Fact]
