@@ -5,7 +5,7 @@ using Xunit;
 public class ChallengeTests : GameTest
 {
     [Fact]
-    public void Job7_Challenge_LevelCompleteWhenTheTimerEndsAtTheTarget()
+    public void Challenge_LevelCompleteWhenTheTimerEndsAtTheTarget()
     {
         string[] screen = Play(Mode("Challenge"), Begin, "show");
         Assert.Contains("TimerText: 20", screen);
@@ -19,7 +19,7 @@ public class ChallengeTests : GameTest
     }
 
     [Fact]
-    public void Job7_Challenge_TargetsUseIntegerDivision_OnEvenAndOddLevels()
+    public void Challenge_TargetsUseIntegerDivision_OnEvenAndOddLevels()
     {
         Play(Mode("Challenge"), Begin, FiveGreens, "wait 21", "show", Begin, "wait 21", "show");
 
@@ -28,7 +28,7 @@ public class ChallengeTests : GameTest
     }
 
     [Fact]
-    public void Job7_Challenge_FailsBelowTheTarget_AfterTheOffer()
+    public void Challenge_FailsBelowTheTarget_AfterTheOffer()
     {
         string[] screen = Play(Mode("Challenge"), Begin, Shot("TargetRed"), "wait 21", "click LevelManager.btnNoExtraTime", "show");
 
@@ -38,7 +38,7 @@ public class ChallengeTests : GameTest
     }
 
     [Fact]
-    public void Job7_Challenge_CheckpointAtLevelFive_ResumedOnEntry_ClearedByReset()
+    public void Challenge_CheckpointAtLevelFive_ResumedOnEntry_ClearedByReset()
     {
         string[] screen = Play(Mode("Challenge"), ToCheckpoint, "show");
         Assert.Contains("LevelNumberTextComplete: 5", screen);

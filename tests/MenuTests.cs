@@ -11,7 +11,7 @@ public class MenuTests : GameTest
     [InlineData("TimeAttack", "imgTime", "TimerText: 60")]
     [InlineData("NotMiss", "imgBall", "TimerText: 1")]
     [InlineData("Tut", "Arrow0", "PopUp1")]
-    public void Job1_MainMenu_EachModeLoadsItsSetUp(string mode, string shown, string alsoShown)
+    public void MainMenu_EachModeLoadsItsSetUp(string mode, string shown, string alsoShown)
     {
         string[] screen = Play(Mode(mode), "show");
 
@@ -22,7 +22,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job15_Store_NoAdsAnswersUnpaid_PaysOnlyWhenTheTestSaysSo_RestoreUnsupportedHere()
+    public void Store_NoAdsAnswersUnpaid_PaysOnlyWhenTheTestSaysSo_RestoreUnsupportedHere()
     {
         Play("click MenuManager.btnNoAds", "click StoreManager.RestorePurchases");
         Assert.Contains("OnPurchaseFailed", Output);
@@ -36,7 +36,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job16_NoAds_ACheckpointShowsNoAdOnceBought()
+    public void NoAds_ACheckpointShowsNoAdOnceBought()
     {
         UnityPurchasing.TestPays = true;
         string[] screen = Play("click MenuManager.btnNoAds", Mode("Challenge"), ToCheckpoint, "show");
@@ -46,7 +46,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Job17_LockedLevels_AButtonOpensWhenItsKeyHoldsOne()
+    public void LockedLevels_AButtonOpensWhenItsKeyHoldsOne()
     {
         Assert.Contains("Level2: not clickable", Play("show"));
 

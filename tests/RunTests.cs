@@ -5,7 +5,7 @@ using Xunit;
 public class RunTests : GameTest
 {
     [Fact]
-    public void Job8_Offers_OutOfBallsOffersABallForAnAd()
+    public void Offers_OutOfBallsOffersABallForAnAd()
     {
         Play(Mode("NotMiss"), Shot("Miss"), "wait 1", "show", "click LevelManager.btnYesExtraBalls2", "wait 0.2", "show");
 
@@ -17,7 +17,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job8_Offers_OncePerLevel_TheCountdownEndsTheRun()
+    public void Offers_OncePerLevel_TheCountdownEndsTheRun()
     {
         Play(Mode("TimeAttack"), "wait 61", "click LevelManager.btnYesExtraTime", "wait 0.2", "show", "wait 11", "show");
         Assert.Contains("TimerText: 10", Screens()[0]);
@@ -32,7 +32,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job8_Offers_ASecondOfferInOneSceneCountsFiveSecondsAgain()
+    public void Offers_ASecondOfferInOneSceneCountsFiveSecondsAgain()
     {
         string level1 = "click LevelManager.btnHideChallengeInfo\nwait 20.1\nwait 2\nclick LevelManager.btnYesExtraTime\nwait 0.2\n" + Shot("TargetGreen") + "\nwait 10";
         Play(Mode("Challenge"), level1, "click LevelManager.btnHideChallengeInfo", "wait 20.1", "show", "wait 4", "show", "wait 1.2", "show");
@@ -43,7 +43,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job8_Offers_NoAdReadyShowsTheNoAdsPanel_ItsOkEndsTheRun()
+    public void Offers_NoAdReadyShowsTheNoAdsPanel_ItsOkEndsTheRun()
     {
         string[] screen = Play("ads off", Mode("TimeAttack"), "wait 61", "click LevelManager.btnYesExtraTime", "show");
         Assert.Contains("NoAdsPanel", screen);
@@ -55,7 +55,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job9_Arcade_TenBalls_NewBestSavedWithOneBanner()
+    public void Arcade_TenBalls_NewBestSavedWithOneBanner()
     {
         string[] screen = Play(Mode("Arcade"), Shot("Scoring2Yellow"), Shot("Goal"), "show");
 
@@ -66,7 +66,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job10_TimeAttack_SixtySecondCountdown_NewBestSaved()
+    public void TimeAttack_SixtySecondCountdown_NewBestSaved()
     {
         string[] screen = Play(Mode("TimeAttack"), "wait 30", Shot("Goal"), "show");
 
@@ -77,7 +77,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job11_NotMiss_OneBall_NewBestSaved()
+    public void NotMiss_OneBall_NewBestSaved()
     {
         string[] screen = Play(Mode("NotMiss"), Shot("Scoring2Green"), "show");
 
@@ -87,7 +87,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job12_Tutorial_PopupsFollowTheGoals_LastOkGoesHome()
+    public void Tutorial_PopupsFollowTheGoals_LastOkGoesHome()
     {
         string[] screen = Play(Mode("Tut"), "show");
         Assert.Contains("TutDescPanel", screen);
@@ -105,7 +105,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job13_Pause_ShowsTheRunsCounts_FreezesTime()
+    public void Pause_ShowsTheRunsCounts_FreezesTime()
     {
         string[] screen = Play(Mode("TimeAttack"), "click MyGameManager.btnPause", "show");
         Assert.Contains("PausePanel", screen);
@@ -122,7 +122,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void Job14_EndOfRun_FinishPanel_RestartReloads_HomeLoadsTheMenu()
+    public void EndOfRun_FinishPanel_RestartReloads_HomeLoadsTheMenu()
     {
         Play(Mode("NotMiss"), Shot("Goal"), Shot("Miss"), "click LevelManager.btnNoExtraBalls2", "show",
             "click MyGameManager.btnRestart", "show", "click MyGameManager.btnHome", "show");

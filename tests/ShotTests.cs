@@ -6,7 +6,7 @@ using Xunit;
 public class ShotTests : GameTest
 {
     [Fact]
-    public void Job2_Shooting_RedTargetScores30OnTheHud()
+    public void Shooting_RedTargetScores30OnTheHud()
     {
         string[] screen = Play(Mode("Arcade"), Shot("Scoring2Red"), "show");
 
@@ -14,7 +14,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job2_Shooting_OneShotCountsOnce_AddsTimeOutsideChallenge_StartsTheTarget()
+    public void Shooting_OneShotCountsOnce_AddsTimeOutsideChallenge_StartsTheTarget()
     {
         string[] screen = Play(Mode("TimeAttack"), Shot("TargetRed", "TargetGreen"), "show");
 
@@ -27,7 +27,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job3_PowerUps_OneShownAfterFiveGoals_MultipliesTheGoalOfItsShotOnly()
+    public void PowerUps_OneShownAfterFiveGoals_MultipliesTheGoalOfItsShotOnly()
     {
         string[] screen = Play(Mode("TimeAttack"), Repeat(5, Shot("Goal")), "show");
         Assert.DoesNotContain(screen, l => l.StartsWith("PowerUp"));
@@ -41,7 +41,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job3_PowerUps_ArcadeOnesIncludeABall_ASolidHitResetsTheMultiplier()
+    public void PowerUps_ArcadeOnesIncludeABall_ASolidHitResetsTheMultiplier()
     {
         Play(Mode("Arcade"), Repeat(6, Shot("Goal")), "show", Shot("PowerUpArcade2x", "PowerUpArcade4x", "PowerUpArcade6x", "PowerUpArcadeBall", "pole", "Goal"), "show");
         string powerUp = Assert.Single(Screens()[0], l => l.StartsWith("PowerUp"));
@@ -51,7 +51,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job3_PowerUps_HeldBackForTwoGoalsAfterAMiss()
+    public void PowerUps_HeldBackForTwoGoalsAfterAMiss()
     {
         string[] screen = Play(Mode("TimeAttack"), Repeat(5, Shot("Goal")), Shot("Miss"), Repeat(2, Shot("Goal")), "show");
         Assert.DoesNotContain(screen, l => l.StartsWith("PowerUp"));
@@ -61,7 +61,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job4_Combos_ThirdGoalInARowScoresThreefold_FifthFivefold_EachAddsTime()
+    public void Combos_ThirdGoalInARowScoresThreefold_FifthFivefold_EachAddsTime()
     {
         string[] screen = Play(Mode("TimeAttack"), Repeat(3, Shot("Goal")), "show");
         Assert.Contains("ScoreText: 50", screen);
@@ -74,7 +74,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job4_Combos_AMissResetsTheRun_TheNextShotHidesTheBadge()
+    public void Combos_AMissResetsTheRun_TheNextShotHidesTheBadge()
     {
         string[] screen = Play(Mode("TimeAttack"), Repeat(2, Shot("Goal")), Shot("Miss"), Repeat(2, Shot("Goal")), "show");
         Assert.Contains("ScoreText: 40", screen);
@@ -84,7 +84,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job5_Misses_MissCostsABall_KeeperAndPostShowTheMissAndSound()
+    public void Misses_MissCostsABall_KeeperAndPostShowTheMissAndSound()
     {
         Play(Mode("Arcade"), Shot("Miss"), "show", Shot("pole"), "show", Shot("GoalKeeper0"));
 
@@ -98,7 +98,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job6_Goalkeeper_UpgradesAfterTenGoals_ThenAfterTwelveMore()
+    public void Goalkeeper_UpgradesAfterTenGoals_ThenAfterTwelveMore()
     {
         string[] screen = Play(Mode("TimeAttack"), Repeat(10, Shot("Goal")), "show");
         Assert.Contains("GKUpgradedText(Clone)", screen);
@@ -114,7 +114,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job6_Goalkeeper_LevelOneBeforeTheFirstShot_ThenRandomBelowThree()
+    public void Goalkeeper_LevelOneBeforeTheFirstShot_ThenRandomBelowThree()
     {
         Play(Mode("Arcade"), "show");
         Assert.Equal(1, GoalKeeperLevel.share.Level);
@@ -124,7 +124,7 @@ public class ShotTests : GameTest
     }
 
     [Fact]
-    public void Job18_MovingObject_TurnsBackPastItsLimits()
+    public void MovingObject_TurnsBackPastItsLimits()
     {
         Play(Mode("Arcade"), Repeat(20, "wait 0.2\nshow"));
 
